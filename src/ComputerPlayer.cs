@@ -102,11 +102,11 @@ namespace GameEngine
 
         protected PlayerActions PickRandomSabotage()
         {
-            // Next(1, 4) yields 1 to 3. It rerolls until the index differs from this player's own.
-            var randomSaboteurPlayer = (PlayerIndex)random.Next(1, 4);
+            // Next(0, 4) yields One to Four. It rerolls until the index differs from this player's own.
+            var randomSaboteurPlayer = (PlayerIndex)random.Next(0, 4);
             while (randomSaboteurPlayer == this.Player.Id)
             {
-                randomSaboteurPlayer = (PlayerIndex)random.Next(1, 4);
+                randomSaboteurPlayer = (PlayerIndex)random.Next(0, 4);
             }
 
             return Helper.ConvertToSabotagePlayerActions(randomSaboteurPlayer);

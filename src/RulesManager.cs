@@ -39,9 +39,9 @@ namespace GameEngine
             {
                 PlayerIndex playerIndex = player.Key;
                 PlayerRound playerState = player.Value;
-                foreach (var action in playerState.Actions)
+                for (int i = 0; i < playerState.ActionsUsed; i++)
                 {
-                    switch (action)
+                    switch (playerState.Actions[i])
                     {
                         case PlayerActions.BuyIngredients:
                             playerState.AddIngredient();
@@ -157,8 +157,8 @@ namespace GameEngine
         private void ProcessCoffeeProfit(Round round, PlayerRound player, PlayerEvent playerEvent)
         {
             // Each employee can use one ingredient. For example, 5 in stock with 3 employees uses
-            // 3.
-            var ingredientsCanBeUsed = (uint)Math.Min(player.TotalIngredients + player.IngredientsDelta, player.NumEmployees);
+            // 3. A stock that sabotage took below zero uses none.
+            var ingredientsCanBeUsed = (uint)Math.Max(0, Math.Min(player.TotalIngredients + player.IngredientsDelta, player.NumEmployees));
             player.UseIngredient(ingredientsCanBeUsed);
 
             // For example, 3 ingredients at coffee price 2 give 3 * 100 * 2 = 600.
