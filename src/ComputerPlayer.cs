@@ -102,7 +102,7 @@ namespace GameEngine
 
         protected PlayerActions PickRandomSabotage()
         {
-            // Next(0, 4) yields One to Four. It rerolls until the index differs from this player's own.
+            // Next(0, 4) yields One to Four, rerolled until it differs from this player's own.
             var randomSaboteurPlayer = (PlayerIndex)random.Next(0, 4);
             while (randomSaboteurPlayer == this.Player.Id)
             {
