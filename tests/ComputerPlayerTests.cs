@@ -13,20 +13,11 @@ namespace GameEngine.Tests
             return new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(seconds));
         }
 
-        private static Round NewRound(GameManager game)
-        {
-            for (int i = 0; i < 4; i++)
-            {
-                game.AddPlayer((PlayerIndex)i);
-            }
-            return game.GetNextRound();
-        }
-
         [Fact]
         public void GetNextMove_WaitsOutTheThinkTime()
         {
-            var game = new GameManager(1, 1);
-            var round = NewRound(game);
+            var game = RoundTests.NewGame();
+            var round = game.GetNextRound();
             var opponent = new ComputerPlayerBasicAI(game.Players[PlayerIndex.One], new Random(1));
             opponent.ResetRound();
             var stopped = new Timer();
@@ -42,8 +33,8 @@ namespace GameEngine.Tests
         [Fact]
         public void BasicAI_BuysHiresInsuresThenSabotagesTheRichestRival()
         {
-            var game = new GameManager(1, 1);
-            var round = NewRound(game);
+            var game = RoundTests.NewGame();
+            var round = game.GetNextRound();
             game.Players[PlayerIndex.One].TotalIngredients = 2;
             game.Players[PlayerIndex.Two].TotalMoney = 5;
             game.Players[PlayerIndex.Three].TotalMoney = 9;
@@ -60,8 +51,8 @@ namespace GameEngine.Tests
         [Fact]
         public void RandomAI_SabotagesEveryRivalButNeverItsOwnSeat()
         {
-            var game = new GameManager(1, 1);
-            var round = NewRound(game);
+            var game = RoundTests.NewGame();
+            var round = game.GetNextRound();
             var opponent = new ComputerPlayerRandomAI(game.Players[PlayerIndex.Two], new Random(1));
             var moves = new HashSet<PlayerActions>();
             for (int i = 0; i < 400; i++)

@@ -8,7 +8,7 @@ namespace GameEngine.Tests
 {
     public class RoundTests
     {
-        private static GameManager NewGame(int seed = 1)
+        internal static GameManager NewGame(int seed = 1)
         {
             var game = new GameManager(5, seed);
             for (int i = 0; i < 4; i++)
@@ -18,7 +18,7 @@ namespace GameEngine.Tests
             return game;
         }
 
-        private static void Choose(Round round, PlayerIndex seat, params PlayerActions[] actions)
+        internal static void Choose(Round round, PlayerIndex seat, params PlayerActions[] actions)
         {
             foreach (var action in actions)
             {
@@ -51,14 +51,11 @@ namespace GameEngine.Tests
         [Fact]
         public void ChooseActions_IgnoresAFifthAndAnEmptyUndo()
         {
-            var player = NewGame().GetNextRound().Players[PlayerIndex.One];
+            var round = NewGame().GetNextRound();
+            var player = round.Players[PlayerIndex.One];
             player.RemoveLastAction();
             Assert.Equal(0u, player.ActionsUsed);
-            for (int i = 0; i < 4; i++)
-            {
-                player.AddAction(PlayerActions.HireEmployees);
-            }
-            player.AddAction(PlayerActions.BuyIngredients);
+            Choose(round, PlayerIndex.One, PlayerActions.HireEmployees, PlayerActions.HireEmployees, PlayerActions.HireEmployees, PlayerActions.HireEmployees, PlayerActions.BuyIngredients);
             Assert.Equal(4u, player.ActionsUsed);
             Assert.All(player.Actions, a => Assert.Equal(PlayerActions.HireEmployees, a));
         }
