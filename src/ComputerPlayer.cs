@@ -94,19 +94,19 @@ namespace GameEngine
                 case (int)PlayerActions.Insure:
                     return (PlayerActions)randNum;
                 case 4:
-                    return PickRandomSabotage();
+                    return PickRandomSabotage(round);
                 default:
                     return (PlayerActions)random.Next(1, Enum.GetValues(typeof(PlayerActions)).Length);
             }
         }
 
-        protected PlayerActions PickRandomSabotage()
+        protected PlayerActions PickRandomSabotage(Round round)
         {
-            // Next(0, 4) yields One to Four, rerolled until it differs from this player's own.
-            var randomSaboteurPlayer = (PlayerIndex)random.Next(0, 4);
+            // Draws a seat of this round, rerolled until it differs from this player's own.
+            var randomSaboteurPlayer = (PlayerIndex)random.Next(0, round.Players.Count);
             while (randomSaboteurPlayer == this.Player.Id)
             {
-                randomSaboteurPlayer = (PlayerIndex)random.Next(0, 4);
+                randomSaboteurPlayer = (PlayerIndex)random.Next(0, round.Players.Count);
             }
 
             return Helper.ConvertToSabotagePlayerActions(randomSaboteurPlayer);

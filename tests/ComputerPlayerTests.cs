@@ -62,6 +62,18 @@ namespace GameEngine.Tests
             Assert.Contains(PlayerActions.SabotagePlayer1, moves);
             Assert.Contains(PlayerActions.SabotagePlayer4, moves);
             Assert.DoesNotContain(PlayerActions.SabotagePlayer2, moves);
+
+            var pair = RoundTests.NewGame(seats: 2);
+            var twoSeats = pair.GetNextRound();
+            var rival = new ComputerPlayerRandomAI(pair.Players[PlayerIndex.Two], new Random(1));
+            moves.Clear();
+            for (int i = 0; i < 400; i++)
+            {
+                moves.Add(rival.GetNextMove(twoSeats, Frame(5), new Timer()));
+            }
+            Assert.Contains(PlayerActions.SabotagePlayer1, moves);
+            Assert.DoesNotContain(PlayerActions.SabotagePlayer3, moves);
+            Assert.DoesNotContain(PlayerActions.SabotagePlayer4, moves);
         }
 
         [Fact]

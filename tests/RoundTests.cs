@@ -8,10 +8,10 @@ namespace GameEngine.Tests
 {
     public class RoundTests
     {
-        internal static GameManager NewGame(int seed = 1)
+        internal static GameManager NewGame(int seed = 1, int seats = 4)
         {
             var game = new GameManager(5, seed);
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < seats; i++)
             {
                 game.AddPlayer((PlayerIndex)i);
             }
