@@ -19,10 +19,10 @@ namespace GameEngine
             var numEmployeeActions = 0;
             var numIngredientActions = 0;
             var numInsureActions = 0;
-            // Counts every buffer slot, including slots left over from undone actions.
-            foreach (var action in me.Actions)
+            // Counts only the current actions, not slots left over from undone ones.
+            for (int i = 0; i < me.ActionsUsed; i++)
             {
-                switch (action)
+                switch (me.Actions[i])
                 {
                     case PlayerActions.BuyIngredients:
                         numIngredientActions++;
