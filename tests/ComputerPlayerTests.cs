@@ -48,10 +48,8 @@ namespace GameEngine.Tests
             Assert.Equal(new[] { PlayerActions.BuyIngredients, PlayerActions.HireEmployees, PlayerActions.HireEmployees, PlayerActions.Insure, PlayerActions.SabotagePlayer3 }, moves);
         }
 
-        [Fact]
-        public void RandomAI_SabotagesEveryRivalButNeverItsOwnSeat()
+        private static HashSet<PlayerActions> RandomAIMovesAsSeatTwo(GameManager game)
         {
-            var game = RoundTests.NewGame();
             var round = game.GetNextRound();
             var opponent = new ComputerPlayerRandomAI(game.Players[PlayerIndex.Two], new Random(1));
             var moves = new HashSet<PlayerActions>();
@@ -59,18 +57,18 @@ namespace GameEngine.Tests
             {
                 moves.Add(opponent.GetNextMove(round, Frame(5), new Timer()));
             }
+            return moves;
+        }
+
+        [Fact]
+        public void RandomAI_SabotagesEveryRivalButNeverItsOwnSeat()
+        {
+            var moves = RandomAIMovesAsSeatTwo(RoundTests.NewGame());
             Assert.Contains(PlayerActions.SabotagePlayer1, moves);
             Assert.Contains(PlayerActions.SabotagePlayer4, moves);
             Assert.DoesNotContain(PlayerActions.SabotagePlayer2, moves);
 
-            var pair = RoundTests.NewGame(seats: 2);
-            var twoSeats = pair.GetNextRound();
-            var rival = new ComputerPlayerRandomAI(pair.Players[PlayerIndex.Two], new Random(1));
-            moves.Clear();
-            for (int i = 0; i < 400; i++)
-            {
-                moves.Add(rival.GetNextMove(twoSeats, Frame(5), new Timer()));
-            }
+            moves = RandomAIMovesAsSeatTwo(RoundTests.NewGame(seats: 2));
             Assert.Contains(PlayerActions.SabotagePlayer1, moves);
             Assert.DoesNotContain(PlayerActions.SabotagePlayer3, moves);
             Assert.DoesNotContain(PlayerActions.SabotagePlayer4, moves);
