@@ -123,8 +123,8 @@ namespace GameEngine
 
         private void ProcessSabotage(PlayerRound player, PlayerEvent playerEvent)
         {
-            uint random = player.NumSabotagesTaken;
-            while (random > 0)
+            uint sabotagesLeft = player.NumSabotagesTaken;
+            while (sabotagesLeft > 0)
             {
                 // Coverage chance equals the insurance percent, because Next(0, 100) returns 0 to
                 // 99.
@@ -143,14 +143,14 @@ namespace GameEngine
                     playerEvent.AddEvent(Event.SabotageIngredientLost, IngredientsLostPerSabotage);
                 }
 
-                random--;
+                sabotagesLeft--;
             }
 
-            random = player.NumDeceptionSabotagesTaken;
-            while (random > 0)
+            sabotagesLeft = player.NumDeceptionSabotagesTaken;
+            while (sabotagesLeft > 0)
             {
                 playerEvent.AddEvent(Event.SabotageInsuranceCovered, 1);
-                random--;
+                sabotagesLeft--;
             }
         }
 
