@@ -134,12 +134,12 @@ namespace GameEngine
                 }
                 else if (player.NumEmployees > 0)
                 {
-                    player.SabotageEmployee((uint)(EmployeesLostPerSabotage));
-                    playerEvent.AddEvent(Event.SabotageEmployeeLost, 1);
+                    player.SabotageEmployee(EmployeesLostPerSabotage);
+                    playerEvent.AddEvent(Event.SabotageEmployeeLost, EmployeesLostPerSabotage);
                 }
                 else if (player.TotalIngredients > 0)
                 {
-                    player.SabotageIngredient((uint)(IngredientsLostPerSabotage));
+                    player.SabotageIngredient(IngredientsLostPerSabotage);
                     playerEvent.AddEvent(Event.SabotageIngredientLost, IngredientsLostPerSabotage);
                 }
 
