@@ -90,7 +90,7 @@ namespace GameEngine
             }
         }
 
-        private void ProcessActions(Round round, PlayerEvent[] playerActions)
+        private void ProcessActions(Round round, PlayerEvent[] playerEvents)
         {
             //Execute the logic for each round
             foreach (var player in round.Players)
@@ -108,7 +108,7 @@ namespace GameEngine
                 ProcessSabotage(playerRound, playerEvent);
                 ProcessCoffeeProfit(round, playerRound, playerEvent);
 
-                playerActions[(int)playerIndex] = playerEvent;
+                playerEvents[(int)playerIndex] = playerEvent;
             }
         }
 
