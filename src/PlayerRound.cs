@@ -76,9 +76,7 @@ namespace GameEngine
             {
                 NumIngredients -= used;
             }
-            // In unchecked uint arithmetic, used * uint.MaxValue wraps to -used. For example, 2
-            // adds -2 to the delta.
-            IngredientsDelta += (int)(used * (uint.MaxValue));
+            IngredientsDelta -= (int)used;
         }
 
         internal void AddEmployee()
