@@ -103,13 +103,13 @@ namespace GameEngine
         protected PlayerActions PickRandomSabotage(Round round)
         {
             // Draws a seat of this round, rerolled until it differs from this player's own.
-            var randomSaboteurPlayer = (PlayerIndex)random.Next(0, round.Players.Count);
-            while (randomSaboteurPlayer == this.Player.Id)
+            var playerToSabotage = (PlayerIndex)random.Next(0, round.Players.Count);
+            while (playerToSabotage == this.Player.Id)
             {
-                randomSaboteurPlayer = (PlayerIndex)random.Next(0, round.Players.Count);
+                playerToSabotage = (PlayerIndex)random.Next(0, round.Players.Count);
             }
 
-            return Helper.ConvertToSabotagePlayerActions(randomSaboteurPlayer);
+            return Helper.ConvertToSabotagePlayerActions(playerToSabotage);
         }
     }
 }
