@@ -43,14 +43,14 @@ namespace GameEngine
         {
             if (Running)
             {
-                var ticks = gameTime.ElapsedGameTime.TotalSeconds;
+                var elapsedSeconds = gameTime.ElapsedGameTime.TotalSeconds;
                 // If less time remains than the frame took, the timer stops instead of going
                 // negative.
-                if (TimeRemaining < ticks)
+                if (TimeRemaining < elapsedSeconds)
                     Stop();
                 else
                 {
-                    TimeRemaining -= ticks;
+                    TimeRemaining -= elapsedSeconds;
                 }
             }
 
