@@ -115,7 +115,7 @@ namespace GameEngine
         private void ProcessExpenses(Round round, PlayerRound player, PlayerEvent playerEvent)
         {
             // Negative cost. For example, 2 ingredients at price 1.2 give -2 * 1.2 * 100 = -240.
-            decimal ingCost = (-1 * player.NumIngredients) * (round.IngredientPrice) * BatchesPerIngredient;
+            decimal ingCost = (-1 * player.NumIngredients) * round.IngredientPrice * BatchesPerIngredient;
             player.UpdateBalance(ingCost);
 
             playerEvent.AddEvent(Event.MoneyEarned, ingCost);
@@ -162,7 +162,7 @@ namespace GameEngine
             player.UseIngredient(ingredientsCanBeUsed);
 
             // For example, 3 ingredients at coffee price 2 give 3 * 100 * 2 = 600.
-            decimal profit = (ingredientsCanBeUsed * BatchesPerIngredient) * (round.CoffeePrice);
+            decimal profit = (ingredientsCanBeUsed * BatchesPerIngredient) * round.CoffeePrice;
 
             player.UpdateBalance(profit);
 
